@@ -1,0 +1,8 @@
+using InSimDotNet.Packets;
+
+namespace AlreNix
+{
+	class clsMaterials
+	{
+	}
+}
