@@ -35,7 +35,7 @@ namespace AlreNix
         //InSim Controls
         public static InSimSettings iSettings = new InSimSettings
         {
-            Host = "203.0.113.25",
+            Host = Environment.GetEnvironmentVariable("INSIM_HOST") ?? "203.0.113.25",
             Port = 17480,
             Admin = "ADMIN_PASSWORD",
             Flags = InSimFlags.ISF_AXM_EDIT | InSimFlags.ISF_HLV | InSimFlags.ISF_OBH | InSimFlags.ISF_CON | InSimFlags.ISF_MCI,

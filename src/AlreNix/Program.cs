@@ -27,6 +27,6 @@ namespace AlreNix
         {
             Processor.SendCrashMail(E);
         }
-        static readonly string LogPath = Path.Combine(Application.StartupPath, "Log.txt");
+        internal static readonly string LogPath = Path.Combine(Application.StartupPath, "Log.txt");
     }
 }

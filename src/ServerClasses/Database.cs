@@ -1,7 +1,6 @@
 using System.Timers;
 
 using InSimDotNet;
-using InSimDotNet.Helpers;
 using InSimDotNet.Packets;
 
 using MySql.Data;

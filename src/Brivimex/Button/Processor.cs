@@ -1,6 +1,5 @@
 using System;
 using InSimDotNet;
-using InSimDotNet.Helpers;
 using InSimDotNet.Packets;
 using System.Collections.Generic;
 using System.Timers;

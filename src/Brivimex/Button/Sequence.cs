@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using InSimDotNet;
-using InSimDotNet.Helpers;
 using InSimDotNet.Packets;
 using AlreNix.Button;
 

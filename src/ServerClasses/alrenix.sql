@@ -1,0 +1,9 @@
+CREATE DATABASE IF NOT EXISTS `alrenix`;
+USE `alrenix`;
+
+CREATE TABLE IF NOT EXISTS `materials` (
+	`id` VARCHAR(32) NOT NULL,
+	`cname` VARCHAR(64) NOT NULL,
+	`name` VARCHAR(64) NOT NULL,
+	PRIMARY KEY (`id`)
+);
