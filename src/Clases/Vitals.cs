@@ -8,7 +8,7 @@ namespace AlreNix
     {
         public static void SendMail(string From, string To, string Subject, string Body)
         {
-            SmtpClient smtpClient = new SmtpClient("smtp.gmail.com", 587);
+            SmtpClient smtpClient = new SmtpClient(Environment.GetEnvironmentVariable("SMTP_HOST") ?? "smtp.gmail.com", 587);
             smtpClient.EnableSsl = true;
             smtpClient.DeliveryMethod = System.Net.Mail.SmtpDeliveryMethod.Network;
             System.Net.NetworkCredential NetworkCred = (NetworkCredential)new NetworkCredential("sender@mail.example", "SMTP_PASSWORD_PLACEHOLDER");
@@ -21,7 +21,7 @@ namespace AlreNix
         }
         public static void SendSyncMail(string From, string To, string Subject, string Body)
         {
-            SmtpClient smtpClient = new SmtpClient("smtp.gmail.com", 587);
+            SmtpClient smtpClient = new SmtpClient(Environment.GetEnvironmentVariable("SMTP_HOST") ?? "smtp.gmail.com", 587);
             smtpClient.EnableSsl = true;
             smtpClient.DeliveryMethod = System.Net.Mail.SmtpDeliveryMethod.Network;
             System.Net.NetworkCredential NetworkCred = (NetworkCredential)new NetworkCredential("sender@mail.example", "SMTP_PASSWORD_PLACEHOLDER");
