@@ -58,6 +58,7 @@ namespace AlreNix
             Processor.HistoryAdd("History control is alive", " You heard it here first!");
             try
             {
+                InSim.Initializing += new EventHandler<InitializeEventArgs>(InSim_Initializing);
                 InSim.Initialized += new EventHandler<InitializeEventArgs>(InSim_Initialized);
                 InSim.Disconnected +=new EventHandler(InSim_Disconnected);
                 InSim.InSimError +=new EventHandler<InSimErrorEventArgs>(InSim_InSimError);
@@ -95,8 +96,8 @@ namespace AlreNix
         }
         private void MemoryClock_Elapsed(Object source, ElapsedEventArgs e)
         {
-            string mbMemory = string.Format("{0:#,0.00}", Convert.ToDecimal(Process.GetCurrentProcess().PagedMemorySize64) / 1024 / 1024);
-            string kbMemory = string.Format("{0:#,0.00}", Convert.ToDecimal(Process.GetCurrentProcess().PagedMemorySize64) / 1024);
+            string mbMemory = string.Format("{0:#,0.00}", Convert.ToDecimal(Process.GetCurrentProcess().PrivateMemorySize64) / 1024 / 1024);
+            string kbMemory = string.Format("{0:#,0.00}", Convert.ToDecimal(Process.GetCurrentProcess().PrivateMemorySize64) / 1024);
             try
             {
                 controlText(memoryusg_label, "Runtime memory usage: " + mbMemory + " MB");
@@ -318,7 +319,7 @@ namespace AlreNix
 
                     foreach (clsHistory i in Brivimex.History)
                     {
-                        o.Items.Add(i.Title);
+                        o.Items.Add(new Helpers.ItObj(i.Title, Brivimex.History.IndexOf(i)));
                     }
 
                     comboBox1.SelectedIndex = tmp;
@@ -536,7 +537,7 @@ namespace AlreNix
                     case "!personal":
                     case "!send":
                         string[] usernames = new string[256]; ;
-                        string remainingStringAfterCommand = mso.Message.Substring(msArgs[0].Length);
+                        string remainingStringAfterCommand = mso.Message.Substring(msArgs[0].Length).TrimStart();
                         int c = 0;
 
                         foreach (AlreNix.clsUser u in Brivimex.Users)
@@ -558,6 +559,7 @@ namespace AlreNix
                             if (u.NCN.UserName == usernames[0])
                             {
                                 byte ucid = u.NCN.ConnectionId;
+                                Brivimex.iSend(ucid, "^7Message from " + user.NCN.PlayerName + "^7: " + remainingStringAfterCommand.Substring(usernames[0].Length + 1));
                             }
                         }
 
@@ -618,7 +620,14 @@ namespace AlreNix
             Brivimex.iSendRaw(255, user.NCN.PlayerName + " ^8left (" + user.NCN.UserName + ")");
 
             //combo box
-            comboBox2.Items.Remove(cnl.ConnectionId);
+            foreach (Helpers.ItObj item in comboBox2.Items)
+            {
+                if (item.Value == cnl.ConnectionId)
+                {
+                    comboBox2.Items.Remove(item);
+                    break;
+                }
+            }
 
             Users.Remove(user);
         }
