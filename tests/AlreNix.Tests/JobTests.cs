@@ -219,7 +219,7 @@ namespace AlreNix.Tests
         [Fact]
         public void Job16_CrashIsMailedAndEndsTheProgram()
         {
-            Assert.NotNull(App);
+            Assert.NotNull(App); // the window and its host listener first: the program below connects to the same port
             string directory = AppDomain.CurrentDomain.BaseDirectory;
             StringBuilder mailed = new StringBuilder();
             Process mail = Process.Start(new ProcessStartInfo("/usr/bin/python3", "\"" + Path.Combine(directory, "../../../../../stubs/mail_server.py") + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
