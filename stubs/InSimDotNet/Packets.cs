@@ -160,13 +160,13 @@ namespace InSimDotNet.Packets
 
     public class ButtonPacket
     {
-        public int ConnectionId { get; set; }
+        public byte ConnectionId { get; set; }
         public byte RequestId { get; set; }
         public byte ClickId { get; set; }
         public ButtonStyles Styles { get; set; }
         public byte TypeIn { get; set; }
-        public int Left { get; set; }
-        public int Top { get; set; }
+        public byte Left { get; set; }
+        public byte Top { get; set; }
         public byte Width { get; set; }
         public byte Height { get; set; }
         public string Text { get; set; }

@@ -135,7 +135,7 @@ namespace AlreNix.Button
                 }
 
 
-                Button = new InSimDotNet.Packets.ButtonPacket { Styles = ButtonStyles, ClickId = ClickID, Height = H, Width = W, Left = L, Top = T, RequestId = ReqI, Text = Text, TypeIn = TypeIn, Caption = Caption, UseDefaultText = Inst, ConnectionId = UCID};
+                Button = new InSimDotNet.Packets.ButtonPacket { Styles = ButtonStyles, ClickId = ClickID, Height = H, Width = W, Left = L, Top = T, RequestId = ReqI, Text = Text, TypeIn = TypeIn, Caption = Caption, UseDefaultText = Inst, ConnectionId = (byte)UCID};
 
                 U = Brivimex.Users[Brivimex.getUserIdxByUCID(Button.ConnectionId)];
 
@@ -222,7 +222,7 @@ namespace AlreNix.Button
             }
 
 
-            Button = new InSimDotNet.Packets.ButtonPacket { Styles = B.Styles, ClickId = B.ClickId, Height = B.Height, Width = B.Width, Left = L, Top = T, RequestId = B.RequestId, Text = B.Text, TypeIn = B.TypeIn, Caption = B.Caption, UseDefaultText = B.UseDefaultText, ConnectionId = B.ConnectionId };
+            Button = new InSimDotNet.Packets.ButtonPacket { Styles = B.Styles, ClickId = B.ClickId, Height = B.Height, Width = B.Width, Left = (byte)L, Top = (byte)T, RequestId = B.RequestId, Text = B.Text, TypeIn = B.TypeIn, Caption = B.Caption, UseDefaultText = B.UseDefaultText, ConnectionId = B.ConnectionId };
 
             return Button;
         }

@@ -49,7 +49,7 @@ namespace AlreNix.Button
             }
 
 
-            S1 = new InSimDotNet.Packets.ButtonPacket { Styles = ButtonStyles, ClickId = ClickID, Height = H, Width = W, Left = (byte)L, Top = (byte)T, RequestId = ReqI, Text = Text, TypeIn = TypeIn, Caption = Caption, UseDefaultText = Inst, ConnectionId = UCID };
+            S1 = new InSimDotNet.Packets.ButtonPacket { Styles = ButtonStyles, ClickId = ClickID, Height = H, Width = W, Left = (byte)L, Top = (byte)T, RequestId = ReqI, Text = Text, TypeIn = TypeIn, Caption = Caption, UseDefaultText = Inst, ConnectionId = (byte)UCID };
 
 
             HS = new clsSequence();
@@ -91,7 +91,7 @@ namespace AlreNix.Button
                     S2.Name = S.Name;
                     S2.Text = S.Text;
                     S2.Button = Processor.CopyButton(S.Button);
-                    S2.Button.ConnectionId = UCID;
+                    S2.Button.ConnectionId = (byte)UCID;
 
 
                     if (S2.Name == Name.ToLower())
