@@ -141,8 +141,11 @@ namespace AlreNix.Button
 
                 if (!ButtonsIdentical(Button, U.Buttons[Button.ClickId]))
                 {
-                    QH = new clsQueue { Button = Button };
-                    QueueHolder.Add(QH);
+                    lock (QP_Lock)
+                    {
+                        QH = new clsQueue { Button = Button };
+                        QueueHolder.Add(QH);
+                    }
                 }
 
             }
@@ -166,9 +169,12 @@ namespace AlreNix.Button
 
                     Button = new InSimDotNet.Packets.ButtonPacket{Styles = B.Styles, ClickId = B.ClickId, Height = B.Height, Width = B.Width, Left = B.Left, Top = B.Top, RequestId = B.RequestId, Text = B.Text, TypeIn = B.TypeIn, Caption = B.Caption, UseDefaultText = B.UseDefaultText, ConnectionId = B.ConnectionId};
 
-                    QH.Button = Button;
+                    lock (QP_Lock)
+                    {
+                        QH.Button = Button;
 
-                    QueueHolder.Add(QH);
+                        QueueHolder.Add(QH);
+                    }
                 }
             }
 
