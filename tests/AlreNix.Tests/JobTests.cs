@@ -103,6 +103,16 @@ namespace AlreNix.Tests
             Host.WaitFor(from, "MTC 255 ^3Carl ^8left (carl)");
             Wait(() => Brivimex.getUserIdxByUCID(61) == -1, "carl to leave the user list");
             Assert.DoesNotContain(OnWindow(() => ops.Items.Cast<Helpers.ItObj>().ToArray()), i => i.Value == 61);
+
+            // one who leaves with buttons still queued holds up no one else's
+            Connect(62, "cleo", "Cleo");
+            lock (Button.Processor.QP_Lock)
+            {
+                Button.Processor.QueueButton("late", InSimDotNet.Packets.ButtonStyles.ISB_DARK, 5, 10, 0, 0, 100, 1, 62);
+                Host.Send("ConnectionLeavePacket {\"ConnectionId\":62}");
+                Wait(() => Brivimex.getUserIdxByUCID(62) == -1, "cleo to leave the user list");
+            }
+            Connect(63, "finn", "Finn");
         }
 
         [Fact]

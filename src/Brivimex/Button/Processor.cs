@@ -63,7 +63,12 @@ namespace AlreNix.Button
                             ConI = Brivimex.getUserIdxByUCID(Con);
 
 
-                            if (TransmissionCount[Con] < maxPerUCID)
+                            if (ConI < 0)
+                            { // connection left before its buttons went out
+                                QueueHolder.RemoveAt(I);
+                                I -= 1;
+                            }
+                            else if (TransmissionCount[Con] < maxPerUCID)
                             {
 
                                 U = Brivimex.Users[ConI];
