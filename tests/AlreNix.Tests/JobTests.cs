@@ -148,6 +148,11 @@ namespace AlreNix.Tests
             Host.WaitFor(from, "ButtonPacket {\"ConnectionId\":81", "\"Text\":\"72km/h\"");
             Assert.Equal(1310720UL, User(81).Distance);
             DispatcherIdle();
+
+            from = Host.Count; // the HUD's own function group picks its dynamic buttons too
+            Button.Sequence.Queue("default_hud", 81, null, 2621440UL, "hud", false, "display_distance");
+            Host.WaitFor(from, "ButtonPacket {\"ConnectionId\":81", "\"Text\":\"0,04km\"");
+            DispatcherIdle();
         }
 
         [Fact]

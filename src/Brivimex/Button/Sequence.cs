@@ -65,6 +65,7 @@ namespace AlreNix.Button
             HS.Creator = Creator;
             HS.Public = Public;
             HS.CustomId = CustomId;
+            HS.FunctionGroup = FunctionGroup;
             HS.Function = Function;
 
             Brivimex.Sequences.Add(HS);
