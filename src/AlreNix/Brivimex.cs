@@ -620,14 +620,17 @@ namespace AlreNix
             Brivimex.iSendRaw(255, user.NCN.PlayerName + " ^8left (" + user.NCN.UserName + ")");
 
             //combo box
-            foreach (Helpers.ItObj item in comboBox2.Items)
+            Invoke(new MethodInvoker(delegate
             {
-                if (item.Value == cnl.ConnectionId)
+                foreach (Helpers.ItObj item in comboBox2.Items)
                 {
-                    comboBox2.Items.Remove(item);
-                    break;
+                    if (item.Value == cnl.ConnectionId)
+                    {
+                        comboBox2.Items.Remove(item);
+                        break;
+                    }
                 }
-            }
+            }));
 
             Users.Remove(user);
         }
