@@ -11,10 +11,10 @@ if [ -n "$missing" ]; then
   DEBIAN_FRONTEND=noninteractive apt-get install -y $missing
 fi
 
-# MariaDB: root logs in over TCP with the empty password that src/ServerClasses/Database.cs uses
+# MariaDB: root logs in over TCP with the empty password that src/AlreNix/Database.cs uses
 service mariadb start
 mariadb -e "ALTER USER root@localhost IDENTIFIED VIA unix_socket OR mysql_native_password USING PASSWORD('')"
-mariadb < src/ServerClasses/alrenix.sql
+mariadb < src/AlreNix/alrenix.sql
 
 # The mail stand-in's certificate for localhost, trusted by Mono through ca-certificates-mono
 if [ ! -f /usr/local/share/ca-certificates/alrenix-mail.crt ]; then

@@ -3,8 +3,8 @@
 set -euo pipefail
 cd "$(dirname "$0")/.."
 bash scripts/setup.sh
-dotnet build src/AlreNix.csproj
+dotnet build src/AlreNix/AlreNix.csproj
 /usr/bin/python3 stubs/mail_server.py &
 mail=$!
 trap 'kill $mail' EXIT
-INSIM_HOST=127.0.0.1 SMTP_HOST=localhost mono src/bin/Debug/net48/AlreNix.exe
+INSIM_HOST=127.0.0.1 SMTP_HOST=localhost mono src/AlreNix/bin/Debug/net48/AlreNix.exe
