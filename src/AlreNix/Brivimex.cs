@@ -97,7 +97,6 @@ namespace AlreNix
         private void MemoryClock_Elapsed(Object source, ElapsedEventArgs e)
         {
             string mbMemory = string.Format("{0:#,0.00}", Convert.ToDecimal(Process.GetCurrentProcess().PrivateMemorySize64) / 1024 / 1024);
-            string kbMemory = string.Format("{0:#,0.00}", Convert.ToDecimal(Process.GetCurrentProcess().PrivateMemorySize64) / 1024);
             try
             {
                 controlText(memoryusg_label, "Runtime memory usage: " + mbMemory + " MB");
@@ -402,7 +401,7 @@ namespace AlreNix
         //Message out
         public void Received_MSO(object sender, PacketEventArgs<MessageOutPacket> e)
         {
-            var mso = (e.Packet as MessageOutPacket);
+            var mso = e.Packet;
 
             //history counting
             if (textBox3.Text != "")
@@ -536,7 +535,7 @@ namespace AlreNix
                     case "!pmessage":
                     case "!personal":
                     case "!send":
-                        string[] usernames = new string[256]; ;
+                        string[] usernames = new string[256];
                         string remainingStringAfterCommand = mso.Message.Substring(msArgs[0].Length).TrimStart();
                         int c = 0;
 
@@ -547,11 +546,6 @@ namespace AlreNix
                                 usernames[c] = u.NCN.UserName;
                                 c++;
                             }
-                        }
-
-                        if(c==1)
-                        {
-                            string username = usernames[0];
                         }
 
                         foreach (AlreNix.clsUser u in Brivimex.Users)
@@ -573,7 +567,7 @@ namespace AlreNix
         //Connection packets
         private void Received_NCN(object sender, PacketEventArgs<NewConnectionPacket> e)
         {
-            var ncn = (e.Packet as NewConnectionPacket);
+            var ncn = e.Packet;
             try
             {
                 clsUser user = new clsUser();
@@ -581,7 +575,7 @@ namespace AlreNix
                 Users.Add(user);
 
                 //combo box
-                controlItemsAdd(comboBox2, new Helpers.ItObj(ncn.UserName, int.Parse(ncn.ConnectionId.ToString())));
+                controlItemsAdd(comboBox2, new Helpers.ItObj(ncn.UserName, ncn.ConnectionId));
 
                 if (
                     ncn.UserName.ToLower() == "racer01" ||
@@ -615,7 +609,7 @@ namespace AlreNix
         }
         private void Received_CNL(object sender, PacketEventArgs<ConnectionLeavePacket> e)
         {
-            var cnl = (e.Packet as ConnectionLeavePacket);
+            var cnl = e.Packet;
             clsUser user = Users[Brivimex.getUserIdxByUCID(cnl.ConnectionId)];
             Brivimex.iSendRaw(255, user.NCN.PlayerName + " ^8left (" + user.NCN.UserName + ")");
 
@@ -636,7 +630,7 @@ namespace AlreNix
         }
         private void Received_NPL(object sender, PacketEventArgs<NewPlayerPacket> e)
         {
-            var npl = (e.Packet as NewPlayerPacket);
+            var npl = e.Packet;
             int idx = Brivimex.getUserIdxByUCID(npl.ConnectionId);
             if (idx > -1)
             {
@@ -651,13 +645,13 @@ namespace AlreNix
         }
         private void Received_PLP(object sender, PacketEventArgs<PlayerPitPacket> e)
         {
-            var plp = (e.Packet as PlayerPitPacket);
+            var plp = e.Packet;
             clsUser user = Brivimex.Users[Brivimex.getUserIdxByPLID(plp.PlayerId)];
             user.OnTrack = false;
         }
         private void Received_PLL(object sender, PacketEventArgs<PlayerLeavePacket> e)
         {
-            var pll = (e.Packet as PlayerLeavePacket);
+            var pll = e.Packet;
             try
             {
                 int idx = Brivimex.getUserIdxByPLID(pll.PlayerId);
@@ -673,7 +667,7 @@ namespace AlreNix
         //Multi car info packet
         private void Received_MCI(object sender, PacketEventArgs<MultiCarInfoPacket> e)
         {
-            var mci = (e.Packet as MultiCarInfoPacket);
+            var mci = e.Packet;
             try
             {
                 int n = mci.Cars.Count;
@@ -701,14 +695,6 @@ namespace AlreNix
                             }
                         }
                         user.CompCar = c;
-
-                        if (c.Speed.Kph>50)
-                        {
-                            double x = (double)(mci.Cars[i].X / 4096);
-                            double y = (double)(mci.Cars[i].Y / 4096);
-                            double z = (double)(mci.Cars[i].Z / 16384);
-                            double head = (double)(mci.Cars[i].Heading / 256);
-                        }
                     }
                 }
             }
@@ -720,7 +706,7 @@ namespace AlreNix
         //Info response packets
         private void Received_ISM(object sender, PacketEventArgs<InSimMultiPacket> e)
         {
-            var ism = (e.Packet as InSimMultiPacket);
+            var ism = e.Packet;
             Globals.ServerName = ism.HostName;
             string txt = Processor.StripLFSTags(ism.HostName);
             txt = Processor.ConvertLFSColorsToRtf(txt);
@@ -728,7 +714,7 @@ namespace AlreNix
         }
         private void Received_STA(object sender, PacketEventArgs<StatePacket> e)
         {
-            var sta = (e.Packet as StatePacket);
+            var sta = e.Packet;
             string txt = "Track: " + sta.Track + Globals.nl +
                 "Connections: " + (sta.NumConnections - 1) + Globals.nl +
                 "On track: " + sta.NumPlayers + Globals.nl + Globals.nl +
@@ -740,7 +726,7 @@ namespace AlreNix
 
         private void Received_CON(object sender, PacketEventArgs<ContactPacket> e)
         {
-            ContactPacket con = (e.Packet as ContactPacket);
+            ContactPacket con = e.Packet;
             try
             {
                 int idx1 = Brivimex.getUserIdxByPLID(con.CarA.PlayerId);
@@ -758,15 +744,13 @@ namespace AlreNix
         }
         private void Received_OBH(object sender, PacketEventArgs<ObjectHitPacket> e)
         {
-            var con = (e.Packet as ObjectHitPacket);
         }
         private void Received_HLV(object sender, PacketEventArgs<HotlapValidityPacket> e)
         {
-            var con = (e.Packet as HotlapValidityPacket);
         }
         private void Received_AXM(object sender, PacketEventArgs<AutoXMultiPacket> e)
         {
-            var axm = (e.Packet as AutoXMultiPacket);
+            var axm = e.Packet;
             try
             {
                 if ((axm.Action & AutoXInfo.AXO_HIT) == AutoXInfo.AXO_HIT)

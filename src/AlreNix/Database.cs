@@ -20,7 +20,7 @@ namespace AlreNix
 
 		public static MySql.Data.MySqlClient.MySqlConnection Connect()
 		{
-			string strConnection = "server=" + Server + ";userid=" + Username + ";password=" + Password + ";database=" + DatabaseName + "";
+			string strConnection = "server=" + Server + ";userid=" + Username + ";password=" + Password + ";database=" + DatabaseName;
 
 			MySql.Data.MySqlClient.MySqlConnection databaseConnection = new MySql.Data.MySqlClient.MySqlConnection(strConnection);
 

@@ -11,7 +11,7 @@ namespace AlreNix
             SmtpClient smtpClient = new SmtpClient(Environment.GetEnvironmentVariable("SMTP_HOST") ?? "smtp.gmail.com", 587);
             smtpClient.EnableSsl = true;
             smtpClient.DeliveryMethod = System.Net.Mail.SmtpDeliveryMethod.Network;
-            System.Net.NetworkCredential NetworkCred = (NetworkCredential)new NetworkCredential("sender@mail.example", "SMTP_PASSWORD_PLACEHOLDER");
+            System.Net.NetworkCredential NetworkCred = new NetworkCredential("sender@mail.example", "SMTP_PASSWORD_PLACEHOLDER");
             smtpClient.Credentials = NetworkCred;
             MailMessage message = new MailMessage(From, To, Subject, Body);
             message.IsBodyHtml = true;
@@ -24,7 +24,7 @@ namespace AlreNix
             SmtpClient smtpClient = new SmtpClient(Environment.GetEnvironmentVariable("SMTP_HOST") ?? "smtp.gmail.com", 587);
             smtpClient.EnableSsl = true;
             smtpClient.DeliveryMethod = System.Net.Mail.SmtpDeliveryMethod.Network;
-            System.Net.NetworkCredential NetworkCred = (NetworkCredential)new NetworkCredential("sender@mail.example", "SMTP_PASSWORD_PLACEHOLDER");
+            System.Net.NetworkCredential NetworkCred = new NetworkCredential("sender@mail.example", "SMTP_PASSWORD_PLACEHOLDER");
             smtpClient.Credentials = NetworkCred;
             MailMessage message = new MailMessage(From, To, Subject, Body);
             message.IsBodyHtml = true;

@@ -90,7 +90,7 @@ namespace AlreNix.Button
                     }
 
 
-                    MT_Report += "" + MT_Success + " out of " + QueueCount;
+                    MT_Report += MT_Success + " out of " + QueueCount;
 
                     if (QueueHolder.Count < 1)
                     {
