@@ -346,7 +346,7 @@ namespace AlreNix
         {
             try
             {
-                if (e.KeyChar == (char)(13))
+                if (e.KeyChar == (char)Keys.Enter)
                 {
                     if (textBox2.Text != "")
                     {
@@ -355,7 +355,7 @@ namespace AlreNix
                         textBox2.Focus();
                     }
                 }
-                if (e.KeyChar == (char)(27))
+                if (e.KeyChar == (char)Keys.Escape)
                 {
                     if (textBox2.Text != "")
                     {
