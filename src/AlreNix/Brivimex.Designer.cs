@@ -216,7 +216,7 @@ namespace AlreNix
             this.MaximizeBox = false;
             this.Name = "Brivimex";
             this.Text = "izplay Cruise System";
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.Brivimex_Load);
             this.tabControl1.ResumeLayout(false);
             this.tabPage1.ResumeLayout(false);
             this.tabPage1.PerformLayout();

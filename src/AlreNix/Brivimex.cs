@@ -163,7 +163,7 @@ namespace AlreNix
                 }
             }
         }
-        private void Form1_Load(object sender, EventArgs e)
+        private void Brivimex_Load(object sender, EventArgs e)
         {
             try
             {
@@ -681,14 +681,14 @@ namespace AlreNix
                         if (user.CompCar != null)
                         {
                             //Distance calculation
-                            double cKph = user.CompCar.Speed.Mps;  //Metres Per Second (Mps) || Metres x0.001 Kilometers (Kph) x0.6213 Miles (Mph)
+                            double cMps = user.CompCar.Speed.Mps;  //Metres Per Second (Mps) || Metres x0.001 Kilometers (Kph) x0.6213 Miles (Mph)
                             double tDistance = Helpers.MathHelper.Distance(user.CompCar.X, user.CompCar.Y, user.CompCar.Z, c.X, c.Y, c.Z);
                             double mDistance = tDistance / 65535;
-                            double kmDistance;
+                            double mExpectedDistance;
                             if (mDistance > 0.005)
                             {
-                                kmDistance = cKph * Globals.rootMI / 1000;
-                                if ((mDistance < (kmDistance + 1)) && (mDistance > (kmDistance - 1)))
+                                mExpectedDistance = cMps * Globals.rootMI / 1000;
+                                if ((mDistance < (mExpectedDistance + 1)) && (mDistance > (mExpectedDistance - 1)))
                                 {
                                     user.Distance += (ulong)tDistance;
                                 }
