@@ -687,7 +687,7 @@ namespace AlreNix
                             double mExpectedDistance;
                             if (mDistance > 0.005)
                             {
-                                mExpectedDistance = cMps * Globals.rootMI / 1000;
+                                mExpectedDistance = cMps * Globals.rootInterval / 1000;
                                 if ((mDistance < (mExpectedDistance + 1)) && (mDistance > (mExpectedDistance - 1)))
                                 {
                                     user.Distance += (ulong)tDistance;

@@ -6,7 +6,6 @@ namespace AlreNix
     public class Globals
     {
         public static int rootInterval = 1000; // MCI interval (ms)
-        public static int rootMI = rootInterval;
 
         public static string nl = Environment.NewLine;
         public static string MS = "^1Brivimex^8: ";
