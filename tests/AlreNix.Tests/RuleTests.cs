@@ -5,7 +5,7 @@ using static AlreNix.Tests.Window;
 
 namespace AlreNix.Tests
 {
-    /// <summary>The rules that the jobs rest on.</summary>
+    /// <summary>The rules that the program rests on.</summary>
     public class RuleTests
     {
         [Fact]

@@ -10,8 +10,8 @@ using static AlreNix.Tests.Window;
 
 namespace AlreNix.Tests
 {
-    /// <summary>One test for each job of jobs.md, through the running window and its host connection.</summary>
-    public class JobTests
+    /// <summary>What the program does, tested through the running window and its host connection.</summary>
+    public class ProgramTests
     {
         private static void Raise(Control control, string method, EventArgs e)
         {
@@ -19,7 +19,7 @@ namespace AlreNix.Tests
         }
 
         [Fact]
-        public void Job01_WindowOpensWithItsTabsAndShowsMemory()
+        public void WindowOpensWithItsTabsAndShowsMemory()
         {
             Assert.Equal("izplay Cruise System", OnWindow(() => App.Text));
             Assert.Equal(4, OnWindow(() => App.tabControl1.TabPages.Count));
@@ -29,7 +29,7 @@ namespace AlreNix.Tests
         }
 
         [Fact]
-        public void Job02_ConnectsSendsSettingsAndReconnects()
+        public void ConnectsSendsSettingsAndReconnects()
         {
             Assert.StartsWith("InSimSettings {\"Host\":\"127.0.0.1\",\"Port\":17480", StartLines[0]);
             string[] titles = HistoryTitles();
@@ -45,7 +45,7 @@ namespace AlreNix.Tests
         }
 
         [Fact]
-        public void Job03_StartUpWork()
+        public void StartUpWork()
         {
             Assert.Contains(Brivimex.Sequences, s => s.Name == "default_hud");
             Assert.Contains("MTC 255 Robin connected (Robin)", StartLines);
@@ -56,7 +56,7 @@ namespace AlreNix.Tests
         }
 
         [Fact]
-        public void Job04_ChatShowsNewestFirstAndTypedTextIsSent()
+        public void ChatShowsNewestFirstAndTypedTextIsSent()
         {
             Say(201, "^1first");
             Say(201, "^2sec^7ond^v");
@@ -75,7 +75,7 @@ namespace AlreNix.Tests
         }
 
         [Fact]
-        public void Job05_ChatCommands()
+        public void ChatCommands()
         {
             Connect(51, "pmsender", "^5Sender");
             Connect(52, "pmtarget", "^6Target");
@@ -91,7 +91,7 @@ namespace AlreNix.Tests
         }
 
         [Fact]
-        public void Job06_ConnectionsJoinAndLeave()
+        public void ConnectionsJoinAndLeave()
         {
             int from = Host.Count;
             Connect(61, "carl", "^3Carl");
@@ -116,7 +116,7 @@ namespace AlreNix.Tests
         }
 
         [Fact]
-        public void Job07_PlayersGoOnAndOffTrack()
+        public void PlayersGoOnAndOffTrack()
         {
             Connect(71, "dora", "Dora");
             Host.Send("NewPlayerPacket {\"ConnectionId\":71,\"PlayerId\":17}");
@@ -137,7 +137,7 @@ namespace AlreNix.Tests
         }
 
         [Fact]
-        public void Job08_CarInfoCountsDistanceAndUpdatesTheHud()
+        public void CarInfoCountsDistanceAndUpdatesTheHud()
         {
             Connect(81, "emil", "Emil");
             Host.Send("NewPlayerPacket {\"ConnectionId\":81,\"PlayerId\":28}");
@@ -156,7 +156,7 @@ namespace AlreNix.Tests
         }
 
         [Fact]
-        public void Job09_ServerNameInItsColours()
+        public void ServerNameInItsColours()
         {
             Host.Send("InSimMultiPacket {\"HostName\":\"^1Cruise ^7Server^v\"}");
             RichTextBox name = (RichTextBox)Find("richTextBox1");
@@ -165,7 +165,7 @@ namespace AlreNix.Tests
         }
 
         [Fact]
-        public void Job10_ServerState()
+        public void ServerState()
         {
             Host.Send("StatePacket {\"Track\":\"BL1\",\"NumConnections\":4,\"NumPlayers\":2,\"Weather\":1,\"Wind\":2}");
             string nl = Globals.nl;
@@ -174,7 +174,7 @@ namespace AlreNix.Tests
         }
 
         [Fact]
-        public void Job11_ContactIsAnnounced()
+        public void ContactIsAnnounced()
         {
             Connect(111, "finn", "^1Finn");
             Connect(112, "gus", "^4Gus");
@@ -186,7 +186,7 @@ namespace AlreNix.Tests
         }
 
         [Fact]
-        public void Job12_HitLayoutObjectsAreNamed()
+        public void HitLayoutObjectsAreNamed()
         {
             int from = Host.Count;
             Host.Send("AutoXMultiPacket {\"ConnectionId\":121,\"Action\":0,\"Objects\":[{\"Index\":20}]}");
@@ -196,7 +196,7 @@ namespace AlreNix.Tests
         }
 
         [Fact]
-        public void Job13_HistoryListShowsEachEntry()
+        public void HistoryListShowsEachEntry()
         {
             ComboBox list = (ComboBox)Find("comboBox1");
             Raise(list, "OnMouseHover", EventArgs.Empty);
@@ -207,7 +207,7 @@ namespace AlreNix.Tests
         }
 
         [Fact]
-        public void Job14_PickedTabShowsItsLongTitle()
+        public void PickedTabShowsItsLongTitle()
         {
             OnWindow(() => App.tabControl1.SelectedIndex = 3);
             Assert.Equal(new[] { "MSG", "OPS", "CNN", "History" }, OnWindow(() => App.tabControl1.TabPages.Cast<TabPage>().Select(t => t.Text).ToArray()));
@@ -216,7 +216,7 @@ namespace AlreNix.Tests
         }
 
         [Fact]
-        public void Job15_DispatcherSendsFourAConnectionEachTick()
+        public void DispatcherSendsFourAConnectionEachTick()
         {
             Connect(151, "hana", "Hana");
             int from = Host.Count, reports = Brivimex.History.Count;
@@ -232,7 +232,7 @@ namespace AlreNix.Tests
         }
 
         [Fact]
-        public void Job16_CrashIsMailedAndEndsTheProgram()
+        public void CrashIsMailedAndEndsTheProgram()
         {
             Assert.NotNull(App); // the window and its host listener first: the program below connects to the same port
             string directory = AppDomain.CurrentDomain.BaseDirectory;
